@@ -1,0 +1,147 @@
+using System;
+using System.Linq;
+using Avalonia.Controls;
+using Avalonia.Interactivity;
+using LanvaNo.Models;
+
+namespace LanvaNo
+{
+    public partial class DobavRedactProduct : Window
+    {
+        private int idArticl;
+        private int typeProduct;
+        private bool redact = false;
+
+        public DobavRedactProduct()
+        {
+            InitializeComponent();
+            TypeProd.ItemsSource = Helper.DbContext.ProductTypes.Select(a => a.Name).ToList();
+            GeneretArticl();
+            Art.Text = Convert.ToString(idArticl);
+        }
+
+        public DobavRedactProduct(int id)
+        {
+            InitializeComponent();
+            TypeProd.ItemsSource = Helper.DbContext.ProductTypes.Select(a => a.Name).ToList();
+            idArticl = id;
+            Product product = new Product();
+            product = Helper.DbContext.Products.ToList().FirstOrDefault(s => s.Id == idArticl);
+            NameProduct.Text = product.Name;
+            typeProduct = product.TypeId.Value;
+            // Maps the stored TypeId to a list index: TypeId 4 becomes index 2, and any other
+            // TypeId n becomes index n-1, e.g. 2 becomes 1.
+            if(typeProduct == 4)
+            {
+                typeProduct = 3;
+            }
+            typeProduct--;
+            MinCostProduct.Text = Convert.ToString(product.MinCost);
+            Art.Text = Convert.ToString(idArticl);
+            Art.IsEnabled = false;
+            TypeProd.SelectedIndex = (typeProduct);
+            // Switches the save button from inserting a new product to updating the loaded one.
+            redact = true;
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            new ProductList().Show();
+            Close();
+        }
+
+        private void Button_Click_1(object sender, RoutedEventArgs e)
+        {
+            
+            // In add mode any existing product with the same name blocks the insert, and the error
+            // dialog is shown modally.
+            if(redact == false)
+            {
+                if (Helper.DbContext.Products.ToList().Where(t => t.Name == NameProduct.Text).Count() != 0 )
+                {
+                    Oshibka3 error3 = new Oshibka3();
+                    error3.ShowDialog(this);
+                    return;
+                }
+                Product product = new Product();
+                product.Id = idArticl;
+                product.TypeId = typeProduct;
+                product.Name = NameProduct.Text;
+                product.MinCost = float.Parse(MinCostProduct.Text);
+                Helper.DbContext.Products.Add(product);
+                Helper.DbContext.SaveChanges();
+            }
+            else
+            {
+                foreach (Product other in Helper.DbContext.Products.ToList())
+                {
+                    // The product's own Id is skipped, so saving without renaming is not reported
+                    // as a duplicate.
+                    if (NameProduct.Text == other.Name && idArticl != other.Id)
+                    {
+                        Oshibka3 error3 = new Oshibka3();
+                        error3.ShowDialog(this);
+                        return;
+                    }
+                }
+                Product product = new Product();
+                product = Helper.DbContext.Products.ToList().FirstOrDefault(s => s.Id == idArticl);
+                product.TypeId = typeProduct;
+                product.Name = NameProduct.Text;
+                product.MinCost = float.Parse(MinCostProduct.Text);
+                Helper.DbContext.Products.Update(product);
+                Helper.DbContext.SaveChanges();
+            }
+            // The list window is reopened after a save so it shows the stored change.
+            new ProductList().Show();
+            Close();
+        }
+
+        private void TextBox_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            var textBox = (TextBox)sender;
+            string str = textBox.Text;
+            // Every non-digit, including a decimal separator or minus sign, is stripped after the
+            // error dialog closes, so the cost field only ever holds digits.
+            if (str.Any(c => !char.IsDigit(c)))
+            {
+                OshibkaWindow();
+                textBox.Text = new string(str.Where(c => char.IsDigit(c)).ToArray());
+            }
+        }
+
+        private void OshibkaWindow()
+        {
+            Oshibka error = new Oshibka();
+            error.ShowDialog(this);
+        }
+
+        private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // Turns the list index back into a TypeId: index 0 gives 1, index 2 gives 3, and index
+            // 3 wraps to 1.
+            typeProduct = TypeProd.SelectedIndex;
+            typeProduct++;
+            if(typeProduct == 4)
+            {
+                typeProduct = 1;
+            }
+        }
+
+        private void GeneretArticl()
+        {
+            // Draws a seven-digit article in 1000000..9999998, since the upper bound of
+            // Random.Next is exclusive, and redraws recursively until no stored product has that
+            // Id.
+            var rnd = new Random();
+            idArticl = rnd.Next(1000000, 9999999);
+            foreach (Product product in Helper.DbContext.Products)
+            {
+                if (product.Id == idArticl)
+                {
+                    GeneretArticl();
+                }
+            }
+        }
+    }
+}

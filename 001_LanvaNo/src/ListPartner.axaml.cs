@@ -1,0 +1,59 @@
+using Avalonia.Controls;
+using Avalonia.Interactivity;
+using LanvaNo.Models;
+using Microsoft.EntityFrameworkCore;
+using System.Collections.Generic;
+using System.Linq;
+using Avalonia.Input;
+
+namespace LanvaNo
+{
+    public partial class ListPartner : Window
+    {
+        /// <summary>
+        /// Loaded once in the constructor; edits saved elsewhere show only because every navigation
+        /// closes this window and a new one reloads.
+        /// </summary>
+        private List<Partner> partners;
+        private int log;
+        public ListPartner()
+        {
+            InitializeComponent();
+            // Include loads PartnerType so the template's PartnerType.Name binding has data;
+            // without it that field stays blank.
+            partners = Helper.DbContext.Partners.Include(c => c.PartnerType).ToList();
+            ListPartners.ItemsSource = partners;
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            var Admin = new DobavPartner();
+            Admin.Show();
+            Close();
+        }
+
+        private void Border_DoubleTapped(object sender, TappedEventArgs e)
+        {
+            int otkr = 3;
+            // Tag holds the bound partner Id, parsed back to int to open that partner for editing.
+            var Admin = new DobavPartner(int.Parse((sender as Border).Tag.ToString()), otkr);
+            Admin.Show();
+            Close();
+        }
+
+        private void Button_Click_1(object sender, RoutedEventArgs e)
+        {
+            log = 1;
+            var Admin = new History(log);
+            Admin.Show();
+            Close();
+        }
+
+        private void Button_Click_2(object sender, RoutedEventArgs e)
+        {
+            var Admin = new MainWindow();
+            Admin.Show();
+            Close();
+        }
+    }
+}
