@@ -1,6 +1,7 @@
 using Avalonia.Controls;
 using Avalonia.Interactivity;
-using demo0411.Models;
+using LanvaNo;
+using LanvaNo.Models;
 using System;
 using System.Linq;
 

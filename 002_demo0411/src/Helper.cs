@@ -1,4 +1,4 @@
-using demo0411.Context;
+using LanvaNo.Context;
 
 namespace demo0411 {
     public static class Helper {

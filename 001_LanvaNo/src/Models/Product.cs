@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace LanvaNo.Models;
+
+public partial class Product
+{
+    public int Id { get; set; }
+
+    public string Name { get; set; } = null!;
+
+    public int? TypeId { get; set; }
+
+    public float MinCost { get; set; }
+
+    public virtual ProductType? Type { get; set; }
+
+    public virtual ICollection<PartnerProduct> PartnerProducts { get; set; } = new List<PartnerProduct>();
+}
