@@ -10,6 +10,7 @@ using Avalonia.LogicalTree;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
 using LanvaNo;
+using LanvaNo.Context;
 using LanvaNo.Models;
 using Xunit;
 
@@ -37,6 +38,7 @@ public static class Ui
     {
         int before = opened.Count;
         action();
+        Dispatcher.UIThread.RunJobs();
         return opened.Skip(before).OfType<T>().SingleOrDefault();
     }
 
@@ -53,20 +55,19 @@ public static class Ui
         window.GetLogicalDescendants().OfType<Button>().Single(b => Equals(b.Content, content))
             .RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
 
-    /// <summary>Double-clicks the card whose Tag is id, in the window's list.</summary>
-    public static T DoubleClick<T>(Window window, string list, object item, int id) where T : Window
+    /// <summary>Double-clicks the card of the item in the window's list.</summary>
+    public static T DoubleClick<T>(Window window, string list, object item) where T : Window
     {
         window.FindControl<ListBox>(list)!.ScrollIntoView(item);
         Dispatcher.UIThread.RunJobs();
-        var card = window.GetVisualDescendants().OfType<Border>().Single(b => Equals(b.Tag, id));
+        var card = window.GetVisualDescendants().OfType<Border>().Single(b => b.Tag != null && b.DataContext == item);
         var point = card.TranslatePoint(new Point(3, 3), window)!.Value;
+        // The second press is the double tap, and the window closes on it.
         return Opens<T>(() =>
         {
-            for (int i = 0; i < 2; i++)
-            {
-                window.MouseDown(point, MouseButton.Left);
-                window.MouseUp(point, MouseButton.Left);
-            }
+            window.MouseDown(point, MouseButton.Left);
+            window.MouseUp(point, MouseButton.Left);
+            window.MouseDown(point, MouseButton.Left);
         })!;
     }
 
@@ -80,27 +81,23 @@ public static class Ui
 
     public static string NewName(string kind) => kind + " " + Guid.NewGuid().ToString("N")[..8];
 
-    /// <summary>A partner with the next Id, as DobavPartner gives it, and its sales of a new product.</summary>
+    /// <summary>
+    /// A partner with the next Id, as DobavPartner gives it, and its sales of a new product, saved
+    /// through a context of their own, as rows that were in the database before the program ran.
+    /// </summary>
     public static Partner Partner(params int[] sales)
     {
+        using var db = new User19Context();
         var partner = new Partner
         {
-            Id = Helper.DbContext.Partners.Count() + 1, Name = NewName("Партнер"), PartnerTypeId = 2, Director = "Иванов И. И.",
+            Id = db.Partners.Count() + 1, Name = NewName("Партнер"), PartnerTypeId = 2, Director = "Иванов И. И.",
             Addres = "Москва", Inn = "7700000000", Phone = "4950000000", Email = "mail@example.org", Raiting = 5
         };
-        var product = Product(1);
+        var product = new Product { Id = Random.Shared.Next(1000000, 9999999), Name = NewName("Товар"), TypeId = 4, MinCost = 100 };
         foreach (int amount in sales)
             partner.PartnerProducts.Add(new PartnerProduct { Product = product, Amount = amount, SaleDate = new DateOnly(2026, 12, 1) });
-        Helper.DbContext.Partners.Add(partner);
-        Helper.DbContext.SaveChanges();
+        db.Partners.Add(partner);
+        db.SaveChanges();
         return partner;
-    }
-
-    public static Product Product(int typeId)
-    {
-        var product = new Product { Id = Random.Shared.Next(1000000, 9999999), Name = NewName("Товар"), TypeId = typeId, MinCost = 100 };
-        Helper.DbContext.Products.Add(product);
-        Helper.DbContext.SaveChanges();
-        return product;
     }
 }

@@ -19,9 +19,9 @@ namespace LanvaNo
         public ListPartner()
         {
             InitializeComponent();
-            // Include loads PartnerType so the template's PartnerType.Name binding has data;
-            // without it that field stays blank.
-            partners = Helper.DbContext.Partners.Include(c => c.PartnerType).ToList();
+            // Include loads PartnerType and PartnerProducts so the template's PartnerType.Name and
+            // Sale bindings have data; without them the type stays blank and every discount is 0.
+            partners = Helper.DbContext.Partners.Include(c => c.PartnerType).Include(c => c.PartnerProducts).ToList();
             ListPartners.ItemsSource = partners;
         }
 
