@@ -77,7 +77,7 @@ public static class Ui
 
     public static void Choose(Window window, string box, int index) => window.FindControl<ComboBox>(box)!.SelectedIndex = index;
 
-    public static T[] Items<T>(Window window, string list) => window.FindControl<ListBox>(list)!.ItemsSource!.Cast<T>().ToArray();
+    public static T[] Items<T>(Window window, string list) => window.FindControl<ItemsControl>(list)!.ItemsSource!.Cast<T>().ToArray();
 
     public static string NewName(string kind) => kind + " " + Guid.NewGuid().ToString("N")[..8];
 

@@ -51,10 +51,9 @@ namespace LanvaNo
 
         private void ComboBox_SelectionChanged(object? sender, SelectionChangedEventArgs e)
         {
-            namePart = PartName.SelectedIndex;
-            // SelectedIndex is zero-based, so adding one turns it into a PartnerId; this only
-            // matches when partner ids run 1, 2, 3 in list order. No selection gives -1, so 0.
-            namePart++;
+            // The chosen item's own partner Id, in whatever order the database returned the
+            // partners. No selection gives 0.
+            namePart = PartName.SelectedIndex < 0 ? 0 : partners[PartName.SelectedIndex].Id;
             Start(namePart);
         }
 
