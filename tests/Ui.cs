@@ -55,13 +55,18 @@ public static class Ui
         window.GetLogicalDescendants().OfType<Button>().Single(b => Equals(b.Content, content))
             .RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
 
-    /// <summary>Double-clicks the card of the item in the window's list.</summary>
-    public static T DoubleClick<T>(Window window, string list, object item) where T : Window
+    /// <summary>The card of the item in the window's list, scrolled into view.</summary>
+    public static Border Card(Window window, string list, object item)
     {
         window.FindControl<ListBox>(list)!.ScrollIntoView(item);
         Dispatcher.UIThread.RunJobs();
-        var card = window.GetVisualDescendants().OfType<Border>().Single(b => b.Tag != null && b.DataContext == item);
-        var point = card.TranslatePoint(new Point(3, 3), window)!.Value;
+        return window.GetVisualDescendants().OfType<Border>().Single(b => b.Tag != null && b.DataContext == item);
+    }
+
+    /// <summary>Double-clicks the card of the item in the window's list.</summary>
+    public static T DoubleClick<T>(Window window, string list, object item) where T : Window
+    {
+        var point = Card(window, list, item).TranslatePoint(new Point(3, 3), window)!.Value;
         // The second press is the double tap, and the window closes on it.
         return Opens<T>(() =>
         {

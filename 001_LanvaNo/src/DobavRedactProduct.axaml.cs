@@ -29,12 +29,7 @@ namespace LanvaNo
             product = Helper.DbContext.Products.ToList().FirstOrDefault(s => s.Id == idArticl);
             NameProduct.Text = product.Name;
             typeProduct = product.TypeId.Value;
-            // Maps the stored TypeId to a list index: TypeId 4 becomes index 2, and any other
-            // TypeId n becomes index n-1, e.g. 2 becomes 1.
-            if(typeProduct == 4)
-            {
-                typeProduct = 3;
-            }
+            // Maps the stored TypeId to a list index: TypeId n becomes index n-1, e.g. 4 becomes 3.
             typeProduct--;
             MinCostProduct.Text = Convert.ToString(product.MinCost);
             Art.Text = Convert.ToString(idArticl);
@@ -118,14 +113,9 @@ namespace LanvaNo
 
         private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Turns the list index back into a TypeId: index 0 gives 1, index 2 gives 3, and index
-            // 3 wraps to 1.
+            // Turns the list index back into a TypeId: index 0 gives 1, index 3 gives 4.
             typeProduct = TypeProd.SelectedIndex;
             typeProduct++;
-            if(typeProduct == 4)
-            {
-                typeProduct = 1;
-            }
         }
 
         private void GeneretArticl()

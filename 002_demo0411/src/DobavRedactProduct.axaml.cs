@@ -34,14 +34,9 @@ public partial class DobavRedactProduct : Window
 
 
         NameProduct.Text = product.Name;
-        // The stored type id is turned into a combo box index: 4 maps to index 2, and any other id
-        // n maps to index n-1, so id 2 selects index 1.
+        // The stored type id is turned into a combo box index: id n maps to index n-1, so id 4
+        // selects index 3.
         typeProduct = product.TypeId.Value;
-        if (typeProduct == 4)
-        {
-            typeProduct = 3;
-
-        }
         typeProduct--;
         MinCostProduct.Text = Convert.ToString(product.MinCost);
 
@@ -142,15 +137,9 @@ public partial class DobavRedactProduct : Window
 
     private void ComboBox_SelectionChanged(object? sender, SelectionChangedEventArgs e)
     {
-        // Index to type id: index 0 gives 1, index 1 gives 2, and index 2 becomes 3 and is then
-        // mapped to 1.
+        // Index to type id: index 0 gives 1, index 3 gives 4.
         typeProduct = TypeProd.SelectedIndex;
         typeProduct++;
-        if (typeProduct == 4)
-        {
-            typeProduct = 1;
-
-        }
     }
 
     void GeneretArticl()
