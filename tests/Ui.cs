@@ -21,7 +21,7 @@ namespace LanvaNo.Tests;
 
 /// <summary>
 /// The program's App on the headless platform, and what the tests do as a user would: click a
-/// button, double-click a card, see which windows open. Test data goes through Helper.DbContext.
+/// button, double-click a card, see which windows open.
 /// </summary>
 public static class Ui
 {
@@ -49,11 +49,8 @@ public static class Ui
     }
 
     public static T Click<T>(Window window, string content) where T : Window =>
-        Opens<T>(() => Click(window, content))!;
-
-    public static void Click(Window window, string content) =>
-        window.GetLogicalDescendants().OfType<Button>().Single(b => Equals(b.Content, content))
-            .RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+        Opens<T>(() => window.GetLogicalDescendants().OfType<Button>().Single(b => Equals(b.Content, content))
+            .RaiseEvent(new RoutedEventArgs(Button.ClickEvent)))!;
 
     /// <summary>The card of the item in the window's list, scrolled into view.</summary>
     public static Border Card(Window window, string list, object item)
