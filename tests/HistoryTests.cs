@@ -1,5 +1,4 @@
 using System.Linq;
-using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using LanvaNo.Models;
 using Xunit;
