@@ -71,13 +71,16 @@ public class PartnerTests
     }
 
     [AvaloniaFact]
-    public void EmptyFieldOpensOshibka2AndSavesNothing()
+    public void EmptyFieldOrNoTypeOpensOshibka2AndSavesNothing()
     {
         var form = AddForm();
         Fill(form, Ui.NewName("Партнер"));
         Ui.Type(form, "Email", "");
         int count = Helper.DbContext.Partners.Count();
 
+        Assert.NotNull(Ui.Click<Oshibka2>(form, "Добавить"));
+        Ui.Type(form, "Email", "petrov@example.org");
+        Ui.Choose(form, "PartType", -1);
         Assert.NotNull(Ui.Click<Oshibka2>(form, "Добавить"));
         Assert.Equal(count, Helper.DbContext.Partners.Count());
     }

@@ -69,9 +69,9 @@ public partial class DobavPartner : Window
     private void Button_Click(object? sender, RoutedEventArgs e)
     {
 
-        // Every field must be non-empty; rating is parsed with int.Parse, so the digit filter must
-        // keep it numeric or the save throws.
-        if (!string.IsNullOrEmpty(Name.Text) && !string.IsNullOrEmpty(Reiting.Text) && !string.IsNullOrEmpty(Adress.Text) && !string.IsNullOrEmpty(FIO.Text) && !string.IsNullOrEmpty(Email.Text) && !string.IsNullOrEmpty(Telephone.Text) && !string.IsNullOrEmpty(inn.Text))
+        // Every field must be non-empty and a type chosen; rating is parsed with int.Parse, so the
+        // digit filter must keep it numeric or the save throws.
+        if (PartType.SelectedIndex >= 0 && !string.IsNullOrEmpty(Name.Text) && !string.IsNullOrEmpty(Reiting.Text) && !string.IsNullOrEmpty(Adress.Text) && !string.IsNullOrEmpty(FIO.Text) && !string.IsNullOrEmpty(Email.Text) && !string.IsNullOrEmpty(Telephone.Text) && !string.IsNullOrEmpty(inn.Text))
         {
             if (redact)
             {
@@ -137,7 +137,7 @@ public partial class DobavPartner : Window
             Close();
 
         }
-        else if(string.IsNullOrEmpty(Name.Text) || string.IsNullOrEmpty(Reiting.Text) || string.IsNullOrEmpty(Adress.Text) || string.IsNullOrEmpty(FIO.Text) || string.IsNullOrEmpty(Email.Text) || string.IsNullOrEmpty(Telephone.Text) || string.IsNullOrEmpty(inn.Text))
+        else if(PartType.SelectedIndex < 0 || string.IsNullOrEmpty(Name.Text) || string.IsNullOrEmpty(Reiting.Text) || string.IsNullOrEmpty(Adress.Text) || string.IsNullOrEmpty(FIO.Text) || string.IsNullOrEmpty(Email.Text) || string.IsNullOrEmpty(Telephone.Text) || string.IsNullOrEmpty(inn.Text))
         {
             Oshibka2 oshibka = new Oshibka2();
             oshibka.ShowDialog(this);
