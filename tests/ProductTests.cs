@@ -14,7 +14,7 @@ public class ProductTests
 
     static Product Listed(ProductList list, int id) => Ui.Items<Product>(list, "ListPartnerProduct").Single(p => p.Id == id);
 
-    /// <summary>A product of type 4 (Пробковое покрытие) with a cost of 100, sold once.</summary>
+    /// <summary>A product of type 4 (Пробковое покрытие) with a cost of 4456.9, sold once.</summary>
     static Product SavedProduct() => Ui.Partner(1).PartnerProducts.First().Product;
 
     [AvaloniaFact]
@@ -41,7 +41,7 @@ public class ProductTests
         var list = Ui.Show(new ProductList());
 
         var form = Ui.DoubleClick<DobavRedactProduct>(list, "ListPartnerProduct", Listed(list, product.Id));
-        Assert.Equal((product.Name, 3, "100", product.Id.ToString(), false), (Ui.Text(form, "NameProduct"),
+        Assert.Equal((product.Name, 3, "4456.9", product.Id.ToString(), false), (Ui.Text(form, "NameProduct"),
             form.FindControl<ComboBox>("TypeProd")!.SelectedIndex, Ui.Text(form, "MinCostProduct"), Ui.Text(form, "Art"), form.FindControl<TextBox>("Art")!.IsEnabled));
         string name = Ui.NewName("Товар");
         Ui.Type(form, "NameProduct", name);
@@ -72,6 +72,38 @@ public class ProductTests
         Ui.Type(form, "NameProduct", other.Name);
         Assert.NotNull(Ui.Click<Oshibka3>(form, "Добавить"));
         Assert.Equal(mine.Name, Helper.DbContext.Products.AsNoTracking().Single(p => p.Id == mine.Id).Name);
+    }
+
+    [AvaloniaFact]
+    public void EmptyCostOrNoTypeOpensOshibka2AndSavesNothing()
+    {
+        var form = AddForm();
+        Ui.Type(form, "NameProduct", Ui.NewName("Товар"));
+        Ui.Choose(form, "TypeProd", 0);
+        int count = Helper.DbContext.Products.Count();
+        Assert.NotNull(Ui.Click<Oshibka2>(form, "Добавить"));
+
+        Ui.Type(form, "MinCostProduct", "10");
+        Ui.Choose(form, "TypeProd", -1);
+        Assert.NotNull(Ui.Click<Oshibka2>(form, "Добавить"));
+        Assert.Equal(count, Helper.DbContext.Products.Count());
+    }
+
+    [AvaloniaFact]
+    public void Demo0411FormKeepsTypeAndCostOnSaveAndChecksEmptyCostAndType()
+    {
+        var product = SavedProduct();
+        var form = Ui.Show(new demo0411.DobavRedactProduct(product.Id));
+        Assert.Equal("4456.9", Ui.Text(form, "MinCostProduct"));
+        Ui.Click<ProductList>(form, "Добавить");
+        var saved = Helper.DbContext.Products.AsNoTracking().Single(p => p.Id == product.Id);
+        Assert.Equal((4, 4456.9f), (saved.TypeId, saved.MinCost));
+
+        form = Ui.Show(new demo0411.DobavRedactProduct());
+        Ui.Type(form, "NameProduct", Ui.NewName("Товар"));
+        Assert.NotNull(Ui.Click<Oshibka2>(form, "Добавить"));
+        Ui.Type(form, "MinCostProduct", "10");
+        Assert.NotNull(Ui.Click<Oshibka2>(form, "Добавить"));
     }
 
     [AvaloniaFact]

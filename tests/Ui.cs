@@ -95,7 +95,7 @@ public static class Ui
             Id = db.Partners.Count() + 1, Name = NewName("Партнер"), PartnerTypeId = 2, Director = "Иванов И. И.",
             Addres = "Москва", Inn = "7700000000", Phone = "4950000000", Email = "mail@example.org", Raiting = 5
         };
-        var product = new Product { Id = Random.Shared.Next(1000000, 9999999), Name = NewName("Товар"), TypeId = 4, MinCost = 100 };
+        var product = new Product { Id = Random.Shared.Next(1000000, 9999999), Name = NewName("Товар"), TypeId = 4, MinCost = 4456.9f };
         foreach (int amount in sales)
             partner.PartnerProducts.Add(new PartnerProduct { Product = product, Amount = amount, SaleDate = new DateOnly(2026, 12, 1) });
         db.Partners.Add(partner);

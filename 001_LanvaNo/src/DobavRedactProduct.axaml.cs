@@ -47,7 +47,13 @@ namespace LanvaNo
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            
+            // An empty cost or no chosen type opens Oshibka2 instead of a failed save.
+            if (string.IsNullOrEmpty(MinCostProduct.Text) || TypeProd.SelectedIndex < 0)
+            {
+                Oshibka2 error2 = new Oshibka2();
+                error2.ShowDialog(this);
+                return;
+            }
             // In add mode any existing product with the same name blocks the insert, and the error
             // dialog is shown modally.
             if(redact == false)
@@ -96,9 +102,10 @@ namespace LanvaNo
         {
             var textBox = (TextBox)sender;
             string str = textBox.Text;
-            // Every non-digit, including a decimal separator or minus sign, is stripped after the
-            // error dialog closes, so the cost field only ever holds digits.
-            if (str.Any(c => !char.IsDigit(c)))
+            // Only what is typed once the window is loaded is checked, so a stored cost with a
+            // fraction is kept as loaded. There every non-digit, including a decimal separator or
+            // minus sign, is stripped after the error dialog closes.
+            if (IsLoaded && str.Any(c => !char.IsDigit(c)))
             {
                 OshibkaWindow();
                 textBox.Text = new string(str.Where(c => char.IsDigit(c)).ToArray());

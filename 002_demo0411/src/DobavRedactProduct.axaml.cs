@@ -61,6 +61,13 @@ public partial class DobavRedactProduct : Window
 
     private void Button_Click_1(object sender, RoutedEventArgs e)
     {
+        // An empty cost or no chosen type opens Oshibka2 instead of a failed save.
+        if (string.IsNullOrEmpty(MinCostProduct.Text) || TypeProd.SelectedIndex < 0)
+        {
+            Oshibka2 oshibka2 = new Oshibka2();
+            oshibka2.ShowDialog(this);
+            return;
+        }
         // In add mode any existing product with the same name blocks saving.
         if (redact == false)
         {
@@ -77,8 +84,6 @@ public partial class DobavRedactProduct : Window
                 product.Id = idArticl;
                 product.TypeId = typeProduct;
                 product.Name = NameProduct.Text;
-                // An empty cost box makes float.Parse throw, because the filter below keeps only
-                // digits.
                 product.MinCost = float.Parse(MinCostProduct.Text);
                 Helper.DbContext.Products.Add(product);
                 Helper.DbContext.SaveChanges();
@@ -120,9 +125,10 @@ public partial class DobavRedactProduct : Window
         var text = textBox.Text;
 
 
+        // Only typing into the loaded window is checked, so a stored cost with a fraction is kept.
         // Non-digits are stripped, and setting Text raises this handler again, which then finds
         // nothing to strip.
-        if (text.Any(c => !char.IsDigit(c)))
+        if (IsLoaded && text.Any(c => !char.IsDigit(c)))
         {
             OshibkaWindow();
             
