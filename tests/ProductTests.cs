@@ -41,7 +41,7 @@ public class ProductTests
         var list = Ui.Show(new ProductList());
 
         var form = Ui.DoubleClick<DobavRedactProduct>(list, "ListPartnerProduct", Listed(list, product.Id));
-        Assert.Equal((product.Name, 3, "4456.9", product.Id.ToString(), false), (Ui.Text(form, "NameProduct"),
+        Assert.Equal((product.Name, 3, 4456.9f.ToString(), product.Id.ToString(), false), (Ui.Text(form, "NameProduct"),
             form.FindControl<ComboBox>("TypeProd")!.SelectedIndex, Ui.Text(form, "MinCostProduct"), Ui.Text(form, "Art"), form.FindControl<TextBox>("Art")!.IsEnabled));
         string name = Ui.NewName("Товар");
         Ui.Type(form, "NameProduct", name);
@@ -94,7 +94,7 @@ public class ProductTests
     {
         var product = SavedProduct();
         var form = Ui.Show(new demo0411.DobavRedactProduct(product.Id));
-        Assert.Equal("4456.9", Ui.Text(form, "MinCostProduct"));
+        Assert.Equal(4456.9f.ToString(), Ui.Text(form, "MinCostProduct"));
         Ui.Click<ProductList>(form, "Добавить");
         var saved = Helper.DbContext.Products.AsNoTracking().Single(p => p.Id == product.Id);
         Assert.Equal((4, 4456.9f), (saved.TypeId, saved.MinCost));
