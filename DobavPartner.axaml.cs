@@ -35,9 +35,8 @@ public partial class DobavPartner : Window
         zapusk = stop;
         InitializeComponent();
         zapusk = stop;
-        Partner part = new Partner();
         partnerTypes = Helper.DbContext.PartnerTypes.ToList();
-        part = Helper.DbContext.Partners.ToList().FirstOrDefault(s => s.Id == ind);
+        Partner part = Helper.DbContext.Partners.ToList().FirstOrDefault(s => s.Id == ind);
         Name.Text = part.Name;
         Adress.Text = part.Addres;
         FIO.Text = part.Director;

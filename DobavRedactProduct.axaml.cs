@@ -25,8 +25,7 @@ namespace LanvaNo
             InitializeComponent();
             TypeProd.ItemsSource = Helper.DbContext.ProductTypes.Select(a => a.Name).ToList();
             idArticl = id;
-            Product product = new Product();
-            product = Helper.DbContext.Products.ToList().FirstOrDefault(s => s.Id == idArticl);
+            Product product = Helper.DbContext.Products.ToList().FirstOrDefault(s => s.Id == idArticl);
             NameProduct.Text = product.Name;
             typeProduct = product.TypeId.Value;
             // Maps the stored TypeId to a list index: TypeId n becomes index n-1, e.g. 4 becomes 3.
@@ -34,7 +33,7 @@ namespace LanvaNo
             MinCostProduct.Text = Convert.ToString(product.MinCost);
             Art.Text = Convert.ToString(idArticl);
             Art.IsEnabled = false;
-            TypeProd.SelectedIndex = (typeProduct);
+            TypeProd.SelectedIndex = typeProduct;
             // Switches the save button from inserting a new product to updating the loaded one.
             redact = true;
         }
@@ -85,8 +84,7 @@ namespace LanvaNo
                         return;
                     }
                 }
-                Product product = new Product();
-                product = Helper.DbContext.Products.ToList().FirstOrDefault(s => s.Id == idArticl);
+                Product product = Helper.DbContext.Products.ToList().FirstOrDefault(s => s.Id == idArticl);
                 product.TypeId = typeProduct;
                 product.Name = NameProduct.Text;
                 product.MinCost = float.Parse(MinCostProduct.Text);

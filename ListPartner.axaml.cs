@@ -15,7 +15,6 @@ namespace LanvaNo
         /// closes this window and a new one reloads.
         /// </summary>
         private List<Partner> partners;
-        private int log;
         public ListPartner()
         {
             InitializeComponent();
@@ -34,17 +33,15 @@ namespace LanvaNo
 
         private void Border_DoubleTapped(object sender, TappedEventArgs e)
         {
-            int otkr = 3;
             // Tag holds the bound partner Id, parsed back to int to open that partner for editing.
-            var Admin = new DobavPartner(int.Parse((sender as Border).Tag.ToString()), otkr);
+            var Admin = new DobavPartner(int.Parse((sender as Border).Tag.ToString()), 3);
             Admin.Show();
             Close();
         }
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            log = 1;
-            var Admin = new History(log);
+            var Admin = new History(1);
             Admin.Show();
             Close();
         }

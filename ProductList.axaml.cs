@@ -9,7 +9,6 @@ namespace LanvaNo
 {
     public partial class ProductList : Window
     {
-        int log;
         public ProductList()
         {
             InitializeComponent();
@@ -34,8 +33,7 @@ namespace LanvaNo
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
            // The value 2 is passed to History as its constructor argument.
-           log = 2;
-            new History(log).Show();
+            new History(2).Show();
             Close();
         }
 

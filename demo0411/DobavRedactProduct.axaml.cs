@@ -28,8 +28,7 @@ public partial class DobavRedactProduct : Window
 
         TypeProd.ItemsSource = Helper.DbContext.ProductTypes.Select(a => a.Name).ToList();
         idArticl = id;
-        Product product = new Product();
-        product = Helper.DbContext.Products.ToList().FirstOrDefault(s => s.Id == idArticl);
+        Product product = Helper.DbContext.Products.ToList().FirstOrDefault(s => s.Id == idArticl);
 
 
 
@@ -106,8 +105,7 @@ public partial class DobavRedactProduct : Window
                 }
             }
 
-            Product product = new Product();
-            product = Helper.DbContext.Products.ToList().FirstOrDefault(s => s.Id == idArticl);
+            Product product = Helper.DbContext.Products.ToList().FirstOrDefault(s => s.Id == idArticl);
             product.TypeId = typeProduct;
             product.Name = NameProduct.Text;
             product.MinCost = float.Parse(MinCostProduct.Text);
