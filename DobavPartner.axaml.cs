@@ -14,7 +14,7 @@ public partial class DobavPartner : Window
     int zapusk;
     int type;
     bool redact;
-    int typeName;
+    int typeIndex;
 
     public DobavPartner()
     {
@@ -52,15 +52,15 @@ public partial class DobavPartner : Window
         {
             if (i.Id == part.PartnerTypeId)
             {
-                typeName = i.Id;
-                typeName--;
+                typeIndex = i.Id;
+                typeIndex--;
                 break;
             }    
         }
 
         // Setting SelectedIndex raises SelectionChanged, which sets type back to the Id that is
         // saved.
-        PartType.SelectedIndex = typeName;
+        PartType.SelectedIndex = typeIndex;
         index = ind;
         redact = true;
     }
@@ -74,7 +74,7 @@ public partial class DobavPartner : Window
         {
             if (redact)
             {
-                Partner zad = Helper.DbContext.Partners.FirstOrDefault(s => s.Id == index);
+                Partner partner = Helper.DbContext.Partners.FirstOrDefault(s => s.Id == index);
                 // The duplicate check skips the partner being edited, so keeping the same name is
                 // allowed.
                 foreach (Partner s in Helper.DbContext.Partners)
@@ -90,16 +90,16 @@ public partial class DobavPartner : Window
                     }
                 }
 
-                zad.Name = Name.Text;
-                zad.PartnerTypeId = type;
-                zad.Director = FIO.Text;
-                zad.Addres = Adress.Text;
-                zad.Inn = inn.Text;
-                zad.Phone = Telephone.Text;
-                zad.Email = Email.Text;
-                zad.Raiting = int.Parse(Reiting.Text);
+                partner.Name = Name.Text;
+                partner.PartnerTypeId = type;
+                partner.Director = FIO.Text;
+                partner.Addres = Adress.Text;
+                partner.Inn = inn.Text;
+                partner.Phone = Telephone.Text;
+                partner.Email = Email.Text;
+                partner.Raiting = int.Parse(Reiting.Text);
 
-                Helper.DbContext.Partners.Update(zad);
+                Helper.DbContext.Partners.Update(partner);
                 Helper.DbContext.SaveChanges();
             }
             else
@@ -115,7 +115,7 @@ public partial class DobavPartner : Window
                 index = Helper.DbContext.Partners.Count();
                 index++;
 
-                Partner zad = new Partner()
+                Partner partner = new Partner()
                 {
                     Id = index,
                     Director = FIO.Text,
@@ -127,7 +127,7 @@ public partial class DobavPartner : Window
                     Email = Email.Text,
                     Raiting = int.Parse(Reiting.Text)
                 };
-                Helper.DbContext.Partners.Add(zad);
+                Helper.DbContext.Partners.Add(partner);
                 Helper.DbContext.SaveChanges();
 
             }

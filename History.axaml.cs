@@ -19,13 +19,13 @@ namespace LanvaNo
 
         private List<PartnerProduct> partnerProducts;
         private List<Partner> partners;
-        private int namePart;
+        private int partnerId;
         private int retur;
 
-        public History(int log)
+        public History(int returnTo)
         {
             InitializeComponent();
-            retur = log;
+            retur = returnTo;
             partnerProducts = Helper.DbContext.PartnerProducts.Include(c => c.Product).Include(s => s.Partner).ToList();
             partners = Helper.DbContext.Partners.Include(c => c.PartnerType).ToList();
             this.PartName.ItemsSource = partners.Select(s => s.Name).ToList();
@@ -53,11 +53,11 @@ namespace LanvaNo
         {
             // The chosen item's own partner Id, in whatever order the database returned the
             // partners. No selection gives 0.
-            namePart = PartName.SelectedIndex < 0 ? 0 : partners[PartName.SelectedIndex].Id;
-            Start(namePart);
+            partnerId = PartName.SelectedIndex < 0 ? 0 : partners[PartName.SelectedIndex].Id;
+            ShowSales(partnerId);
         }
 
-        private void Start(int id)
+        private void ShowSales(int id)
         {
             // The filter runs over the rows loaded at construction, so sales added since then do
             // not appear.

@@ -26,30 +26,30 @@ namespace LanvaNo
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            var Admin = new DobavPartner();
-            Admin.Show();
+            var dobavPartner = new DobavPartner();
+            dobavPartner.Show();
             Close();
         }
 
         private void Border_DoubleTapped(object sender, TappedEventArgs e)
         {
             // Tag holds the bound partner Id, parsed back to int to open that partner for editing.
-            var Admin = new DobavPartner(int.Parse((sender as Border).Tag.ToString()), 3);
-            Admin.Show();
+            var dobavPartner = new DobavPartner(int.Parse((sender as Border).Tag.ToString()), 3);
+            dobavPartner.Show();
             Close();
         }
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            var Admin = new History(1);
-            Admin.Show();
+            var history = new History(1);
+            history.Show();
             Close();
         }
 
         private void Button_Click_2(object sender, RoutedEventArgs e)
         {
-            var Admin = new MainWindow();
-            Admin.Show();
+            var mainWindow = new MainWindow();
+            mainWindow.Show();
             Close();
         }
     }
